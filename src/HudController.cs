@@ -12,15 +12,13 @@ public class HudController : MonoBehaviour {
 	void Update () {
 	
 	}
-	/// <summary>
-	/// Both handlers are empty, so calling them changes nothing.
-	/// </summary>
 	public void hide_hund()
 	{
-					  
+		JoyStick.SetActive(false);
 	}  
 	
 	public void show_hud()  
 	{     
+		JoyStick.SetActive(true);
 	}  
 }

@@ -142,8 +142,8 @@ public class UIController : MonoBehaviour {
 			{
 				
 				PlayerPrefs.SetInt("GameOverAd", 1);
-				// Levelup 6 is the last step here and returns to scene 0 instead of advancing.
-				if(PlayerPrefs.GetInt("Levelup") == 6)
+				// Levelup 5 is the last level and returns to scene 0 instead of advancing.
+				if(PlayerPrefs.GetInt("Levelup") == 5)
 				{
 					
 					Application.LoadLevel(0);

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Enemy AI: walks between Points while passive, then runs between Points and fires once
+/// Enemy AI: walks between Points while passive, then runs between ShootingPoints and fires once
 /// inPlayerInRange is set.
 /// </summary>
 public class Waypoints : MonoBehaviour {
@@ -117,15 +117,14 @@ public class Waypoints : MonoBehaviour {
 				{
 					
 					Debug.Log ("shoot player");
-					// p is bounded by ShootingPoints.Length but used to index Points, so Points
-					// needs at least as many entries.
+					// p steps through ShootingPoints and wraps to 0 after the last.
 					if(p < ShootingPoints.Length-1)
 					{
 						DelayShoot();
 						p++;
 						Debug.Log ("p"+p);
 						tempIndex = p;
-						currentPoint = Points[p ];
+						currentPoint = ShootingPoints[p ];
 						targetobj = currentPoint.transform;
 						myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(targetobj.position- myTransform.position), rotationSpeed * Time.deltaTime);
 					}
@@ -136,7 +135,7 @@ public class Waypoints : MonoBehaviour {
 						p = 0;
 						Debug.Log ("p"+p);
 						tempIndex = p;
-						currentPoint = Points[p ];
+						currentPoint = ShootingPoints[p ];
 						targetobj = currentPoint.transform;
 						myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(targetobj.position- myTransform.position), rotationSpeed * Time.deltaTime);
 					}

@@ -225,11 +225,31 @@ public class GameTests
 		CompleteLevel();
 		Run("click Main");
 		Assert.Equal(0, Application.loadedLevel);
-		Run("click Play", "click 1");
-		CompleteLevel();
-		Run("click Next");
-		Assert.Equal(1, PlayerPrefs.GetInt("Levelup"));
-		Assert.True(Shown("Level1"));
+	}
+
+	[Fact]
+	public void EachLevelEndsAtItsKillTotalAndNextAfterTheLastGoesToTheMainMenu()
+	{
+		Play(1);
+		for (int levelup = 0; levelup < 6; levelup++)
+		{
+			Assert.True(Shown("Level" + levelup));
+			CompleteLevel();
+			Assert.True(Shown("LevelUp"));
+			Assert.Equal(levelup + 3, PlayerPrefs.GetInt("Level"));
+			Run("click Next");
+		}
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void HudButtonsHideAndShowTheJoyStick()
+	{
+		Play(1);
+		Run("send HUD hide_hund");
+		Assert.False(Shown("JoyStick"));
+		Run("send HUD show_hud");
+		Assert.True(Shown("JoyStick"));
 	}
 
 	[Fact]
@@ -246,6 +266,7 @@ public class GameTests
 		Run("wait 0.5");
 		Assert.Equal("Shot_Rifle", rifler.animation.playing);
 		Assert.True(rifler.Firing.activeSelf);
+		Assert.Same(rifler.ShootingPoints[1], rifler.currentPoint);
 		Run("wait 8");
 		Assert.Equal("Check", rifler.animation.playing);
 		Assert.False(rifler.Firing.activeSelf);
@@ -255,6 +276,11 @@ public class GameTests
 		Assert.True(rifler.Firing.activeSelf);
 		Vector3 at = rifler.transform.position, player = GameObject.FindWithTag("Player").transform.position;
 		Assert.True(Vector3.Distance(at + rifler.transform.forward, player) < Vector3.Distance(at, player) - 0.9f);
+		Run("wait 4");
+		Assert.Equal("Run", rifler.animation.playing);
+		Run("wait 1.5");
+		Assert.Same(rifler.ShootingPoints[0], rifler.currentPoint);
+		Assert.True(Vector3.Distance(rifler.transform.position, rifler.ShootingPoints[1].transform.position) < 1f);
 	}
 
 	[Fact]
