@@ -15,7 +15,7 @@ public static class Game
 	public static readonly string[] Scenes = { "MainMenu", "LevelSelection", "LoadingScene 1", "Game" };
 
 	/// <summary>Enemies a wave for each Levelup, following GameManagerS.EnemyCount's kill totals.</summary>
-	public static readonly int[][] Waves = { new[] { 3, 3, 3 }, new[] { 4, 4, 4 }, new[] { 5, 5, 4 }, new[] { 5, 5, 5 }, new[] { 6, 6, 6 }, new[] { 6, 6, 6 } };
+	public static readonly int[][] Waves = { new[] { 3, 3, 3 }, new[] { 4, 4, 4 }, new[] { 5, 5, 5 }, new[] { 5, 5, 5 }, new[] { 6, 6, 6 }, new[] { 6, 6, 6 } };
 
 	static readonly string[] Clips = { "Reload_squat", "Run", "Walk_Rifle", "Run_Rifle", "Shot_Rifle", "Check", "Idle" };
 

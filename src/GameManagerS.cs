@@ -158,7 +158,7 @@ public class GameManagerS : MonoBehaviour {
 				
 				GameObject.Find("WaveManager").GetComponent<WaveManager>().SendMessage("nextWave");
 				}
-			else if(EnemyCounter == 14)
+			else if(EnemyCounter == 15)
 			{
 				EnemyCounter = 0;
 				PlayerPrefSet();
@@ -291,7 +291,7 @@ public class GameManagerS : MonoBehaviour {
 		}
 		else if(PlayerPrefs.GetInt("Levelup") == 4)
 		{
-			target_enemy = 16;
+			target_enemy = 18;
 			EnemyHealth.maxValue = target_enemy;
 			EnemyHealth.value = target_enemy;
 			player.transform.position = new Vector3(PlayerPoints[4].transform.position.x,PlayerPoints[4].transform.position.y,PlayerPoints[4].transform.position.z);
