@@ -27,9 +27,9 @@ public class WaveManager : MonoBehaviour {
 	{
 		
 		Waves[wav_number].SetActive(false);
-		StartCoroutine(nextWayPoint());
+		StartCoroutine(showNextWave());
 	}
-	IEnumerator nextWayPoint()
+	IEnumerator showNextWave()
 	{
 		yield return new WaitForSeconds(4f);
 		// After the last wave nothing new is shown, so the scene is left with no active wave.
