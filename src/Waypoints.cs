@@ -18,7 +18,7 @@ public class Waypoints : MonoBehaviour {
 	int index;
 	public GameObject[] ShootingPoints;
 	public int rotationSpeed = 120;
-	float disp;
+	float playerDistance;
 	public bool isFound;
 	public int tempIndex;
 	int counter;
@@ -85,7 +85,7 @@ public class Waypoints : MonoBehaviour {
 	{
 	 distance = Vector3.Distance (myTransform.position, targetobj.position);
 		 // Looks up the Player tag every frame; an object with that tag must exist or this throws.
-		 disp = Vector3.Distance(myTransform.position, GameObject.FindWithTag("Player").transform.position);
+		 playerDistance = Vector3.Distance(myTransform.position, GameObject.FindWithTag("Player").transform.position);
 		
 		if(inPlayerInRange)
 		{
